@@ -20,7 +20,8 @@ public class ZombieAnimationTriggerEvent : MonoBehaviour
         BumpColliderOFF,
         SoundEffect,
         GroundedToggle,
-        Lunge
+        Lunge,
+        None
     }
 
     private ZombieManager zombie;

@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using Newtonsoft.Json;
+using UnityEngine;
+
+/// <summary>
+/// Saves and loads plain JSON files under Application.persistentDataPath.
+/// </summary>
+public class JSONDataService : IDataService
+{
+    public bool SaveData<T>(string relative_path, T data, bool encrypted)
+    {
+        string path = Application.persistentDataPath + relative_path;
+
+        try
+        {
+            File.WriteAllText(path, JsonConvert.SerializeObject(data, Formatting.Indented));
+            return true;
+        }
+        catch (Exception e)
+        {
+            Debug.LogError("Unable to save data due to: " + e.Message);
+            return false;
+        }
+    }
+
+    /// <summary>
+    /// Throws when the file is missing or cannot be read.
+    /// </summary>
+    public T LoadData<T>(string relative_path, bool encrypted)
+    {
+        string path = Application.persistentDataPath + relative_path;
+
+        return JsonConvert.DeserializeObject<T>(File.ReadAllText(path));
+    }
+}

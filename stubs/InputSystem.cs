@@ -1,0 +1,242 @@
+// Stand-in for part of Unity's Input System package (actions, bindings, keyboard and gamepad),
+// written from this project's callers. The host sets the devices' state; once a frame the enabled
+// actions compare their value with the last frame's and call their callbacks.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.InputSystem
+{
+    public enum InputActionType
+    {
+        Value,
+        Button
+    }
+
+    /// <summary>
+    /// A button (value in x) or a stick.
+    /// </summary>
+    public class InputControl
+    {
+        public string name { get; internal set; }
+        internal Vector2 value;
+    }
+
+    public class InputDevice
+    {
+        private Dictionary<string, InputControl> controls = new Dictionary<string, InputControl>();
+
+        internal InputDevice(string names)
+        {
+            foreach (string name in names.Split(' '))
+                controls[name] = new InputControl { name = name };
+        }
+
+        /// <summary>
+        /// The control by its name, or null.
+        /// </summary>
+        public InputControl this[string path] => controls.TryGetValue(path, out InputControl control) ? control : null;
+    }
+
+    public class Keyboard : InputDevice
+    {
+        public static Keyboard current { get; } = new Keyboard();
+
+        private Keyboard() : base("a b c d e f g h i j k l m n o p q r s t u v w x y z 0 1 2 3 4 5 6 7 8 9 space enter tab backquote "
+            + "quote semicolon comma period slash backslash leftBracket rightBracket minus equals escape backspace leftShift rightShift "
+            + "leftCtrl rightCtrl leftAlt rightAlt upArrow downArrow leftArrow rightArrow")
+        {
+        }
+    }
+
+    public class Gamepad : InputDevice
+    {
+        public static Gamepad current { get; } = new Gamepad();
+
+        private Gamepad() : base("buttonSouth buttonEast buttonWest buttonNorth leftShoulder rightShoulder leftTrigger rightTrigger "
+            + "start select leftStickPress rightStickPress dpad/up dpad/down dpad/left dpad/right leftStick rightStick")
+        {
+        }
+    }
+
+    public static class InputState
+    {
+        /// <summary>
+        /// Sets a control's state: 1 or 0 for a button, a 2D value for a stick.
+        /// </summary>
+        public static void Change(InputControl control, Vector2 value)
+        {
+            control.value = value;
+        }
+    }
+
+    public class InputActionMap
+    {
+        private List<InputAction> actions = new List<InputAction>();
+
+        public InputActionMap(string name)
+        {
+        }
+
+        public InputAction AddAction(string name, InputActionType type, string binding)
+        {
+            InputAction action = new InputAction(name, type);
+            action.AddBinding(binding);
+            actions.Add(action);
+            return action;
+        }
+
+        public void Enable()
+        {
+            actions.ForEach(a => a.Enable());
+        }
+
+        public void Disable()
+        {
+            actions.ForEach(a => a.Disable());
+        }
+    }
+
+    public class InputAction
+    {
+        internal static List<InputAction> enabled_actions = new List<InputAction>();
+        private InputActionType type;
+        private List<Func<Vector2>> bindings = new List<Func<Vector2>>();
+        private Vector2 last_value;
+
+        public struct CallbackContext
+        {
+            internal Vector2 value;
+
+            public T ReadValue<T>() => Read<T>(value);
+        }
+
+        public event Action<CallbackContext> started;
+        public event Action<CallbackContext> performed;
+        public event Action<CallbackContext> canceled;
+
+        public InputAction(string name, InputActionType type)
+        {
+            this.name = name;
+            this.type = type;
+        }
+
+        public string name { get; }
+        public bool enabled { get; private set; }
+
+        /// <summary>
+        /// A path such as "&lt;Keyboard&gt;/space" or "&lt;Gamepad&gt;/leftStick".
+        /// </summary>
+        public void AddBinding(string path)
+        {
+            InputControl control = Control(path);
+            bindings.Add(() => control.value);
+        }
+
+        public CompositeSyntax AddCompositeBinding(string composite) => new CompositeSyntax(this);
+
+        /// <summary>
+        /// A 2D vector from four buttons, normalized when diagonal.
+        /// </summary>
+        public struct CompositeSyntax
+        {
+            private InputAction action;
+            private Dictionary<string, InputControl> parts;
+
+            internal CompositeSyntax(InputAction action)
+            {
+                this.action = action;
+                parts = new Dictionary<string, InputControl>();
+                Dictionary<string, InputControl> composite = parts;
+                action.bindings.Add(() =>
+                {
+                    Vector2 v = new Vector2(Part(composite, "Right") - Part(composite, "Left"), Part(composite, "Up") - Part(composite, "Down"));
+                    return v.magnitude > 1f ? v * (1f / v.magnitude) : v;
+                });
+            }
+
+            private static float Part(Dictionary<string, InputControl> composite, string part) => composite.TryGetValue(part, out InputControl c) ? c.value.x : 0f;
+
+            public CompositeSyntax With(string name, string binding)
+            {
+                parts[name] = Control(binding);
+                return this;
+            }
+        }
+
+        private static InputControl Control(string path)
+        {
+            string[] parts = path.Split('/', 2);
+            InputDevice device = parts[0] == "<Keyboard>" ? Keyboard.current : parts[0] == "<Gamepad>" ? Gamepad.current : null;
+            return device?[parts[1]] ?? throw new ArgumentException("No control at " + path);
+        }
+
+        /// <summary>
+        /// The strongest bound control; a disabled action reads its default.
+        /// </summary>
+        private Vector2 Current() => enabled ? bindings.Select(b => b()).OrderByDescending(v => v.magnitude).FirstOrDefault() : Vector2.zero;
+
+        public T ReadValue<T>() => Read<T>(Current());
+
+        private static T Read<T>(Vector2 value) => typeof(T) == typeof(Vector2) ? (T)(object)value : (T)(object)value.x;
+
+        public void Enable()
+        {
+            if (!enabled)
+                enabled_actions.Add(this);
+            enabled = true;
+        }
+
+        /// <summary>
+        /// Cancels the action when it is in progress.
+        /// </summary>
+        public void Disable()
+        {
+            enabled = false;
+            enabled_actions.Remove(this);
+            Compare();
+        }
+
+        /// <summary>
+        /// Leaving the default value starts and performs the action, a value action performs
+        /// again on each change, and returning to the default cancels it.
+        /// </summary>
+        internal void Compare()
+        {
+            Vector2 value = Current();
+            Vector2 last = last_value;
+            last_value = value;
+            CallbackContext context = new CallbackContext { value = value };
+            if (last == Vector2.zero && value != Vector2.zero)
+            {
+                started?.Invoke(context);
+                performed?.Invoke(context);
+            }
+            else if (last != Vector2.zero && value == Vector2.zero)
+                canceled?.Invoke(context);
+            else if (type == InputActionType.Value && last != value)
+                performed?.Invoke(context);
+        }
+    }
+
+    public static class InputSystem
+    {
+        /// <summary>
+        /// Runs once a frame before any Update; an exception in a callback is logged, as in Unity.
+        /// </summary>
+        public static void Update()
+        {
+            foreach (InputAction action in InputAction.enabled_actions.ToList())
+            {
+                try
+                {
+                    action.Compare();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                }
+            }
+        }
+    }
+}
