@@ -21,6 +21,12 @@ public class PlayerAimStartState : PlayerState
             state_attack_ready = true;
         }
 
+        // The raise clip ends by handing over to the aim loop.
+        if (trigger_type == MeshAnimationTriggerEvent.AnimationTriggerType.PlayerAimLoopTransition)
+        {
+            player_state_machine.ChangeState(player.aim_loop_state);
+        }
+
     }
 
     public override void EnterState()

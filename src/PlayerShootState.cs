@@ -168,7 +168,7 @@ public class PlayerShootState : PlayerState
 
         if (camera_shake != null)
         {
-            camera_shake.ShakeCamera(duration, 0.1f);
+            camera_shake.ShakeCamera(0.1f, duration);
         }
 
         // The round and shake are spent even when there is no target.
@@ -213,6 +213,14 @@ public class PlayerShootState : PlayerState
                 {
                     // cache to reduce calculation, we do not want to all of the get comps
                     target_obb = successful_cast.collider.GetComponentInParent<ZombieManager>();
+
+                    // A basilisk takes the shot and stops it.
+                    BasiliskManager basilisk_obb = successful_cast.collider.GetComponentInParent<BasiliskManager>();
+                    if (target_obb == null && basilisk_obb != null)
+                    {
+                        PlayerShoot(basilisk_obb.gameObject);
+                        break;
+                    }
 
                     if  (target_obb != null && target_obb.current_health > 0)
                     {
