@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine and the game keep static state, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Loads a room through the example's builders with the game's static state fresh, and plays typed
+/// controls as the example does.
+/// </summary>
+public static class Play
+{
+    static Play()
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+        Directory.CreateDirectory(Application.persistentDataPath);
+        Rooms.Register();
+    }
+
+    public static void Load(string scene = "MainLab")
+    {
+        UnityEngine.Random.InitState(7);
+        foreach (Type type in new[] { typeof(Inventory), typeof(ObjectDictionaries), typeof(PlayerPersistentData), typeof(QuestManager), typeof(SceneDataBase) })
+            type.TypeInitializer.Invoke(null, null);
+        Time.timeScale = 1f;
+        Host.LoadScene(scene);
+    }
+
+    /// <summary>
+    /// One line of the example's input: controls held for a number of frames.
+    /// </summary>
+    public static void Keys(string line)
+    {
+        Assert.True(Program.Play(line));
+    }
+
+    /// <summary>
+    /// The active object with the tag, and with the name when one is given.
+    /// </summary>
+    public static GameObject Tagged(string tag, string name = null) => Array.Find(GameObject.FindGameObjectsWithTag(tag), o => name == null || o.name == name);
+
+    public static PlayerManager Player => Tagged("Player").GetComponent<PlayerManager>();
+}
