@@ -18,6 +18,8 @@ public static class Program
         Directory.CreateDirectory(Application.persistentDataPath);
         Rooms.Register();
         Host.LoadScene("MainLab");
+        Host.Frame();
+        Console.Write(Status());
 
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
@@ -63,13 +65,14 @@ public static class Program
     }
 
     /// <summary>
-    /// The scene, the GUI labels of the last frame, the player, each enemy and each item.
+    /// The scene, the GUI labels of the last frame (the menu's selected row marked "&gt;", the
+    /// item held for combining "+"), the player, each enemy and each item.
     /// </summary>
     public static string Status()
     {
         string text = "scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "\n";
-        foreach (string label in Host.labels)
-            text += "  | " + label.Replace("\n", "\n  | ") + "\n";
+        foreach ((string label, Color color) in Host.labels)
+            text += (color.b < 0.5f ? color.r > 0.5f ? "  > " : "  + " : "  | ") + label.Replace("\n", "\n  | ") + "\n";
         GameObject player_object = GameObject.FindGameObjectWithTag("Player");
         PlayerManager player = player_object?.GetComponent<PlayerManager>();
         if (player != null)

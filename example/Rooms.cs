@@ -62,11 +62,11 @@ public static class Rooms
         patrol.patrol_points.Add(Make("Patrol Point 3", new Vector3(-8, 0, 23)));
 
         Item("Painkillers", ItemDatabase.item.painkillers, 2, new Vector3(0.3f, 0, 3));
-        Item("Gunpowder A", ItemDatabase.item.gunpowder_a, 1, new Vector3(-3, 0, 0.3f));
-        Item("Gunpowder B", ItemDatabase.item.gunpowder_b, 1, new Vector3(-6, 0, 0.3f));
-        Item("Fish Hook Box", ItemDatabase.item.fish_hook_box, 1, new Vector3(-9, 0, 0.3f));
-        Item("Dental Floss", ItemDatabase.item.dental_floss, 1, new Vector3(-12, 0, 0.3f));
-        Item("Master Key", ItemDatabase.item.master_key, 1, new Vector3(-15, 0, 0.3f));
+        Item("Master Key", ItemDatabase.item.master_key, 1, new Vector3(-3, 0, 0.3f));
+        Item("Gunpowder A", ItemDatabase.item.gunpowder_a, 1, new Vector3(-6, 0, 0.3f));
+        Item("Gunpowder B", ItemDatabase.item.gunpowder_b, 1, new Vector3(-9, 0, 0.3f));
+        Item("Fish Hook Box", ItemDatabase.item.fish_hook_box, 1, new Vector3(-12, 0, 0.3f));
+        Item("Dental Floss", ItemDatabase.item.dental_floss, 1, new Vector3(-15, 0, 0.3f));
 
         Sphere<ChestManager>(Make("Chest", new Vector3(3, 0, -0.3f)), null, new Vector3(0, 0.5f, 0), 1f);
         GameObject ladder = Make("Ladder", new Vector3(7, 0, -0.3f));
@@ -178,7 +178,7 @@ public static class Rooms
         DoorManager door = Zone<DoorManager>("Door to " + SceneDataBase.scene_dictionary[door_to], new Vector3(0, 0, -3), new Vector3(2, 2, 2));
         door.room_scene = door_to;
         door.needs_key_item = needs_key;
-        door.key_item = new[] { ItemDatabase.item.master_key };
+        door.key_item = needs_key ? new[] { ItemDatabase.item.master_key } : new ItemDatabase.item[0];
         Make("PSPManager", Vector3.zero, null, "PSPManager").AddComponent<PlayerScenePositionManager>().door_list.Add(door);
         return player;
     }

@@ -56,11 +56,11 @@ namespace UnityEngine
     public static class GUI
     {
         /// <summary>
-        /// Keeps the text for the host to show.
+        /// Keeps the text and its colour for the host to show.
         /// </summary>
         public static void Label(Rect position, string text, GUIStyle style)
         {
-            Host.labels.Add(text);
+            Host.labels.Add((text, style.normal.textColor));
         }
     }
 

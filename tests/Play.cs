@@ -26,6 +26,7 @@ public static class Play
             type.TypeInitializer.Invoke(null, null);
         Time.timeScale = 1f;
         Host.LoadScene(scene);
+        Host.Frame();
     }
 
     /// <summary>
@@ -37,9 +38,36 @@ public static class Play
     }
 
     /// <summary>
+    /// Runs frames with nothing held until the condition holds; false when it never does.
+    /// </summary>
+    public static bool Until(Func<bool> condition, int max_frames = 480)
+    {
+        for (int i = 0; i < max_frames && !condition(); i++)
+            Host.Frame();
+        return condition();
+    }
+
+    /// <summary>
     /// The active object with the tag, and with the name when one is given.
     /// </summary>
     public static GameObject Tagged(string tag, string name = null) => Array.Find(GameObject.FindGameObjectsWithTag(tag), o => name == null || o.name == name);
 
     public static PlayerManager Player => Tagged("Player").GetComponent<PlayerManager>();
+
+    public static ZombieManager Zombie(string name) => Tagged("Enemy", name).GetComponent<ZombieManager>();
+
+    public static BasiliskManager Basilisk => Tagged("Enemy", "Basilisk").GetComponent<BasiliskManager>();
+
+    public static ItemManager Item(string name) => Tagged("Item", name).GetComponent<ItemManager>();
+
+    /// <summary>
+    /// Puts the player somewhere, facing a yaw, as a setup step.
+    /// </summary>
+    public static void Place(float x, float z, float yaw = 0)
+    {
+        PlayerManager player = Player;
+        player.transform.position = new Vector3(x, 0, z);
+        player.transform.rotation = player.target_rotation = Quaternion.Euler(0, yaw, 0);
+        player.angle = yaw;
+    }
 }
