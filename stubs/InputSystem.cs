@@ -14,12 +14,14 @@ namespace UnityEngine.InputSystem
     }
 
     /// <summary>
-    /// A button (value in x) or a stick.
+    /// A button (value in x) or a stick; presses counts its presses, so that a release and a new
+    /// press between two updates still count.
     /// </summary>
     public class InputControl
     {
         public string name { get; internal set; }
         internal Vector2 value;
+        internal int presses;
     }
 
     public class InputDevice
@@ -66,6 +68,8 @@ namespace UnityEngine.InputSystem
         /// </summary>
         public static void Change(InputControl control, Vector2 value)
         {
+            if (control.value == Vector2.zero && value != Vector2.zero)
+                control.presses++;
             control.value = value;
         }
     }
@@ -102,7 +106,9 @@ namespace UnityEngine.InputSystem
         internal static List<InputAction> enabled_actions = new List<InputAction>();
         private InputActionType type;
         private List<Func<Vector2>> bindings = new List<Func<Vector2>>();
+        private List<InputControl> controls = new List<InputControl>();
         private Vector2 last_value;
+        private int last_presses;
 
         public struct CallbackContext
         {
@@ -130,6 +136,7 @@ namespace UnityEngine.InputSystem
         public void AddBinding(string path)
         {
             InputControl control = Control(path);
+            controls.Add(control);
             bindings.Add(() => control.value);
         }
 
@@ -160,6 +167,7 @@ namespace UnityEngine.InputSystem
             public CompositeSyntax With(string name, string binding)
             {
                 parts[name] = Control(binding);
+                action.controls.Add(parts[name]);
                 return this;
             }
         }
@@ -199,13 +207,21 @@ namespace UnityEngine.InputSystem
 
         /// <summary>
         /// Leaving the default value starts and performs the action, a value action performs
-        /// again on each change, and returning to the default cancels it.
+        /// again on each change, and returning to the default cancels it. A button released and
+        /// pressed again since the last update is canceled and started again.
         /// </summary>
         internal void Compare()
         {
             Vector2 value = Current();
             Vector2 last = last_value;
+            int presses = controls.Sum(c => c.presses);
+            if (type == InputActionType.Button && last != Vector2.zero && value != Vector2.zero && presses != last_presses)
+            {
+                canceled?.Invoke(new CallbackContext());
+                last = Vector2.zero;
+            }
             last_value = value;
+            last_presses = presses;
             CallbackContext context = new CallbackContext { value = value };
             if (last == Vector2.zero && value != Vector2.zero)
             {

@@ -12,18 +12,39 @@ using Xunit;
 /// </summary>
 public static class Play
 {
+    private static (string name, int qty)[][] initial_inventory;
+    private static int equipped_slot;
+
     static Play()
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
         Directory.CreateDirectory(Application.persistentDataPath);
         Rooms.Register();
+        initial_inventory = Array.ConvertAll(new[] { Inventory.player, Inventory.chest, Inventory.key_items, Inventory.files }, page => Array.ConvertAll(page, item => (item.name, item.qty)));
+        equipped_slot = Array.IndexOf(Inventory.player, Inventory.equipped);
     }
 
+    /// <summary>
+    /// Sets the game's static state back to how a new game starts, then loads the room and runs
+    /// its first frame.
+    /// </summary>
     public static void Load(string scene = "MainLab")
     {
+        Item[][] pages = Array.ConvertAll(initial_inventory, page => Array.ConvertAll(page, slot => new Item(slot.name, slot.qty)));
+        (Inventory.player, Inventory.chest, Inventory.key_items, Inventory.files) = (pages[0], pages[1], pages[2], pages[3]);
+        Inventory.equipped = Inventory.player[equipped_slot];
+        ObjectDictionaries.zombie_dictionary.Clear();
+        ObjectDictionaries.basilisk_dictionary.Clear();
+        ObjectDictionaries.item_dictionary.Clear();
+        PlayerPersistentData.player_hp = 300;
+        PlayerPersistentData.crit_countdown = 20;
+        PlayerPersistentData.infection = 0;
+        PlayerPersistentData.adrenaline = 0;
+        PlayerPersistentData.can_random_crit = true;
+        QuestManager.quest_list.Clear();
+        QuestManager.current_quest = null;
+        SceneDataBase.previous_scene = null;
         UnityEngine.Random.InitState(7);
-        foreach (Type type in new[] { typeof(Inventory), typeof(ObjectDictionaries), typeof(PlayerPersistentData), typeof(QuestManager), typeof(SceneDataBase) })
-            type.TypeInitializer.Invoke(null, null);
         Time.timeScale = 1f;
         Host.LoadScene(scene);
         Host.Frame();

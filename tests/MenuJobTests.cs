@@ -1,0 +1,109 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 6 to 11: the pause menu and HUD, using, combining and storing items, and picking them up,
+/// played from the keyboard in MainLab.
+/// </summary>
+public class MenuJobTests
+{
+    private static string Selected()
+    {
+        return Host.labels.Find(label => label.color.Equals(Color.yellow)).text;
+    }
+
+    [Fact]
+    public void TheMenuPausesScrollsCyclesAndClosesOverTheHud()
+    {
+        Play.Load();
+        Play.Player.adrenaline = 50;
+        Play.Player.infection = 20;
+        Play.Keys("tab");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Contains(("Player Inventory", Color.white), Host.labels);
+        Assert.Equal("00 - Handgun:  1", Selected());
+        Assert.Contains(("Handgun   9 / 64", Color.white), Host.labels);
+        Assert.Contains(("HP: 300", Color.white), Host.labels);
+        Assert.Contains(("Adrenaline Active ", Color.white), Host.labels);
+        Assert.Contains(("Infection %: 20", Color.white), Host.labels);
+
+        Play.Keys("s");
+        Assert.Equal("01 - Shotgun:  1", Selected());
+        Play.Keys("e");
+        Assert.Contains(("Key Items", Color.white), Host.labels);
+        Play.Keys("escape");
+        Play.Keys("");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.DoesNotContain(("Key Items", Color.white), Host.labels);
+    }
+
+    [Fact]
+    public void PainkillersFromTheMenuHealAQuarter()
+    {
+        Play.Load();
+        Inventory.player[1] = new Item("painkillers", 2);
+        Play.Player.current_health = 100;
+        Play.Keys("tab");
+        Play.Keys("s");
+        Play.Keys("enter");
+        Assert.Equal(175, Play.Player.current_health);
+        Assert.Equal(1, Inventory.player[1].qty);
+    }
+
+    [Fact]
+    public void GunpowderAAndBCombineIntoShotgunAmmo()
+    {
+        Play.Load();
+        Inventory.player[6] = new Item("gunpowder a");
+        Inventory.player[7] = new Item("gunpowder b");
+        Play.Keys("tab");
+        for (int i = 0; i < 6; i++)
+            Play.Keys("s");
+        Play.Keys("c");
+        Play.Keys("s");
+        Play.Keys("space");
+        Assert.Equal("empty", Inventory.player[6].name);
+        Assert.Equal("shotgun ammo", Inventory.player[7].name);
+        Assert.Contains(Inventory.player[7].qty, new[] { 4, 6 });
+    }
+
+    [Fact]
+    public void UsingTheFishHookBoxGivesAFishHook()
+    {
+        Play.Load();
+        Inventory.key_items[0] = new Item("fish hook box");
+        Play.Keys("tab");
+        Play.Keys("e");
+        Play.Keys("space");
+        Assert.Equal("fish hook", Inventory.key_items[0].name);
+    }
+
+    [Fact]
+    public void TheChestOpensStorageToWithdrawAndSend()
+    {
+        Play.Load();
+        Play.Keys("d 36");
+        Play.Keys("space");
+        Assert.Contains(("Storage", Color.white), Host.labels);
+        Play.Keys("space");
+        Assert.Equal("empty", Inventory.chest[0].name);
+        Assert.Equal("knife", Inventory.player[6].name);
+
+        Play.Keys("e");
+        Play.Keys("space");
+        Assert.Equal("handgun", Inventory.chest[0].name);
+        Assert.Equal("empty", Inventory.equipped.name);
+    }
+
+    [Fact]
+    public void WalkingToAPickupPromptsAndSpaceTakesIt()
+    {
+        Play.Load();
+        Play.Keys("a 36");
+        Assert.Contains(("master_key - 1", Color.white), Host.labels);
+        Play.Keys("space");
+        Play.Keys("8");
+        Assert.Equal("master key", Inventory.key_items[0].name);
+        Assert.False(Play.Item("Master Key").is_active);
+    }
+}
