@@ -57,7 +57,11 @@ public static class Program
 
         foreach (KeyValuePair<InputControl, Vector2> pair in held)
             InputState.Change(pair.Key, pair.Value);
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
         for (int i = 0; i < frames; i++)
+            Host.Frame();
+        // A room loaded in the last frame is shown after its own first frame, as Unity does.
+        if (GameObject.FindGameObjectWithTag("Player") != player)
             Host.Frame();
         foreach (InputControl control in held.Keys)
             InputState.Change(control, Vector2.zero);
