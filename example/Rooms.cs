@@ -57,9 +57,9 @@ public static class Rooms
         Sphere<AlertAreaTrigger>(basilisk, "AlertArea", Vector3.up, 3f);
         Sphere<BasiliskAttackAOETrigger>(basilisk, "AttackAOE", new Vector3(0, 0.5f, 0.8f), 1.2f);
         PatrolPointManager patrol = Make("PatrolPoints", Vector3.zero, null, "PatrolPoints").AddComponent<PatrolPointManager>();
-        patrol.patrol_points.Add(Make("Patrol Point 1", new Vector3(-10, 0, 20)));
-        patrol.patrol_points.Add(Make("Patrol Point 2", new Vector3(-6, 0, 20)));
-        patrol.patrol_points.Add(Make("Patrol Point 3", new Vector3(-8, 0, 23)));
+        patrol.patrol_points.Add(Make("Patrol Point 1", new Vector3(-12, 0, 20)));
+        patrol.patrol_points.Add(Make("Patrol Point 2", new Vector3(-4, 0, 20)));
+        patrol.patrol_points.Add(Make("Patrol Point 3", new Vector3(-8, 0, 26)));
 
         Item("Painkillers", ItemDatabase.item.painkillers, 2, new Vector3(0.3f, 0, 3));
         Item("Master Key", ItemDatabase.item.master_key, 1, new Vector3(-3, 0, 0.3f));

@@ -383,6 +383,7 @@ public class ZombieManager : MonoBehaviour
             if (rand_val < 15 && angle == 0.5f)
             {
                 Debug.Log("RNG Armless Shot %: " + rand_val.ToString());
+                GetComponentInChildren<ChangeZombieMaterial>().ChangeMaterial();
             }
         }
 
