@@ -109,8 +109,8 @@ public static class Rooms
     }
 
     /// <summary>
-    /// Phone hallway: the door back to MainLab, three zombies (in view, constant and stationary
-    /// alert) and three pickups.
+    /// Phone hallway: the door back to MainLab, three zombies facing south (in view and constant
+    /// alert, both in the alert group, and stationary) and three pickups.
     /// </summary>
     private static void Area1()
     {
@@ -118,7 +118,7 @@ public static class Rooms
         PhoneHallwayRNGManager hallway = Make("Phone Hallway", Vector3.zero).AddComponent<PhoneHallwayRNGManager>();
         hallway.map_zombie = Zombie("Map Zombie", 0, new Vector3(-4, 0, 12), ZombieManager.behavior.in_view_alert);
         hallway.cam_zombie = Zombie("Cam Zombie", 1, new Vector3(0, 0, 16), ZombieManager.behavior.constant_alert);
-        hallway.gate_zombie = Zombie("Gate Zombie", 2, new Vector3(4, 0, 12), ZombieManager.behavior.stationary);
+        hallway.gate_zombie = Zombie("Gate Zombie", 2, new Vector3(4, 0, 12), ZombieManager.behavior.stationary, ZombieManager.behavior.none);
         hallway.map_zombie.transform.rotation = hallway.cam_zombie.transform.rotation = hallway.gate_zombie.transform.rotation = Quaternion.Euler(0, 180, 0);
         hallway.entry_item = Item("Handgun Ammo", ItemDatabase.item.handgun_ammo, 10, new Vector3(0.3f, 0, 2));
         hallway.phone_item = Item("Phone Painkillers", ItemDatabase.item.painkillers, 1, new Vector3(-3, 0, 0.3f));

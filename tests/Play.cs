@@ -28,7 +28,7 @@ public static class Play
     /// Sets the game's static state back to how a new game starts, then loads the room and runs
     /// its first frame.
     /// </summary>
-    public static void Load(string scene = "MainLab")
+    public static void Load(string scene = "MainLab", int seed = 7)
     {
         Item[][] pages = Array.ConvertAll(initial_inventory, page => Array.ConvertAll(page, slot => new Item(slot.name, slot.qty)));
         (Inventory.player, Inventory.chest, Inventory.key_items, Inventory.files) = (pages[0], pages[1], pages[2], pages[3]);
@@ -44,7 +44,7 @@ public static class Play
         QuestManager.quest_list.Clear();
         QuestManager.current_quest = null;
         SceneDataBase.previous_scene = null;
-        UnityEngine.Random.InitState(7);
+        UnityEngine.Random.InitState(seed);
         Time.timeScale = 1f;
         Host.LoadScene(scene);
         Host.Frame();

@@ -125,7 +125,7 @@ public class RoomJobTests
     [Fact]
     public void ThePhoneHallwayRemovesSomeOfItsThreeZombies()
     {
-        Play.Load("Area1");
+        Play.Load("Area1", 0);
         PhoneHallwayRNGManager hallway = Play.Tagged("Untagged", "Phone Hallway").GetComponent<PhoneHallwayRNGManager>();
         ZombieManager[] zombies = { hallway.map_zombie, hallway.cam_zombie, hallway.gate_zombie };
         int removed = System.Array.FindAll(zombies, z => !z.gameObject.activeSelf && z.current_health == 0).Length;
