@@ -17,7 +17,7 @@ public static class Play
 
     static Play()
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+        Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "save");
         Directory.CreateDirectory(Application.persistentDataPath);
         Rooms.Register();
         initial_inventory = Array.ConvertAll(new[] { Inventory.player, Inventory.chest, Inventory.key_items, Inventory.files }, page => Array.ConvertAll(page, item => (item.name, item.qty)));
