@@ -19,7 +19,6 @@ namespace UnityEngine.InputSystem
     /// </summary>
     public class InputControl
     {
-        public string name { get; internal set; }
         internal Vector2 value;
         internal int presses;
     }
@@ -31,7 +30,7 @@ namespace UnityEngine.InputSystem
         internal InputDevice(string names)
         {
             foreach (string name in names.Split(' '))
-                controls[name] = new InputControl { name = name };
+                controls[name] = new InputControl();
         }
 
         /// <summary>
@@ -123,11 +122,9 @@ namespace UnityEngine.InputSystem
 
         public InputAction(string name, InputActionType type)
         {
-            this.name = name;
             this.type = type;
         }
 
-        public string name { get; }
         public bool enabled { get; private set; }
 
         /// <summary>

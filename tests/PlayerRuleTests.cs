@@ -161,16 +161,22 @@ public class PlayerRuleTests
     }
 
     [Fact]
-    public void LoadingWithNoSaveFileIsLoggedAndLeavesTheRoom()
+    public void SavingWhereNoFolderIsAndLoadingWithNoFileAreLoggedAndLeaveTheRoom()
     {
         Play.Load();
-        File.Delete(Application.persistentDataPath + "/savegame.json");
+        string folder = Application.persistentDataPath;
+        File.Delete(folder + "/savegame.json");
         PlayerManager player = Play.Player;
         StringWriter log = new StringWriter();
         System.Console.SetOut(log);
+        Application.persistentDataPath = folder + "/missing";
+        Play.Keys("tab");
+        Play.Keys("u");
+        Application.persistentDataPath = folder;
         Play.Keys("tab");
         Play.Keys("o");
         System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+        Assert.Contains("Could not save file.", log.ToString());
         Assert.Contains("Could not read file!", log.ToString());
         Assert.Same(player, Play.Player);
     }
