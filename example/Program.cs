@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Cinemachine;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
@@ -70,7 +71,8 @@ public static class Program
 
     /// <summary>
     /// The scene, the GUI labels of the last frame (the menu's selected row marked "&gt;", the
-    /// item held for combining "+"), the player, each enemy and each item.
+    /// item held for combining "+"), the player, the live virtual camera and its shake, each enemy
+    /// and each item.
     /// </summary>
     public static string Status()
     {
@@ -83,6 +85,8 @@ public static class Program
             text += string.Format(CultureInfo.InvariantCulture, "player {0} yaw {1:F0} {2} HP {3} infection {4:F0} adrenaline {5:F0} equipped {6} clip {7}\n",
                 player.transform.position, player.transform.eulerAngles.y, player.state_machine.current_player_state?.GetType().Name,
                 player.current_health, player.infection, player.adrenaline, Inventory.equipped.name, Inventory.equipped.clip);
+        CinemachineVirtualCamera live = Camera.main.GetComponent<CinemachineBrain>().ActiveVirtualCamera;
+        text += "camera " + live.name + " shake " + live.GetComponent<CinemachineBasicMultiChannelPerlin>()?.m_AmplitudeGain + "\n";
         foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
             ZombieManager zombie = enemy.GetComponent<ZombieManager>();
