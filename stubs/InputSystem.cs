@@ -142,24 +142,22 @@ namespace UnityEngine.InputSystem
         /// <summary>
         /// A 2D vector from four buttons, normalized when diagonal.
         /// </summary>
-        public struct CompositeSyntax
+        public class CompositeSyntax
         {
             private InputAction action;
-            private Dictionary<string, InputControl> parts;
+            private Dictionary<string, InputControl> parts = new Dictionary<string, InputControl>();
 
             internal CompositeSyntax(InputAction action)
             {
                 this.action = action;
-                parts = new Dictionary<string, InputControl>();
-                Dictionary<string, InputControl> composite = parts;
                 action.bindings.Add(() =>
                 {
-                    Vector2 v = new Vector2(Part(composite, "Right") - Part(composite, "Left"), Part(composite, "Up") - Part(composite, "Down"));
+                    Vector2 v = new Vector2(Part("Right") - Part("Left"), Part("Up") - Part("Down"));
                     return v.magnitude > 1f ? v * (1f / v.magnitude) : v;
                 });
             }
 
-            private static float Part(Dictionary<string, InputControl> composite, string part) => composite.TryGetValue(part, out InputControl c) ? c.value.x : 0f;
+            private float Part(string part) => parts.TryGetValue(part, out InputControl control) ? control.value.x : 0f;
 
             public CompositeSyntax With(string name, string binding)
             {
