@@ -91,7 +91,8 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
-            CrossFadeInFixedTime(StringToHash(stateName), 0f, layer, normalizedTime * (State(StringToHash(stateName))?.length ?? 0f));
+            int hash = StringToHash(stateName);
+            CrossFadeInFixedTime(hash, 0f, layer, normalizedTime * (State(hash)?.length ?? 0f));
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { hash = GetLayer(layerIndex).hash };

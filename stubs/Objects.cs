@@ -11,13 +11,8 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        private string object_name;
 
-        public virtual string name
-        {
-            get => object_name;
-            set => object_name = value;
-        }
+        public virtual string name { get; set; }
 
         /// <summary>
         /// Takes effect at the end of the frame.
