@@ -129,9 +129,8 @@ public class GUIManager : MonoBehaviour
         int page_limit = (menu.selection + print_length) / print_length * print_length;
         int page_iter = page_limit - print_length;
 
-        // Rows up to page_limit are indexed without checking page_length, so the page arrays must
-        // be a multiple of 15 long, or shorter than 15.
-        for (int i = page_iter; i < page_limit; ++i)
+        // The last page draws only the rows the array has.
+        for (int i = page_iter; i < page_limit && i < page_length; ++i)
         {
             style.normal.textColor = menu.selection == i ? Color.yellow : Color.white;
             // The item chosen first for combining is green, and only when it lies on the visible
@@ -149,6 +148,7 @@ public class GUIManager : MonoBehaviour
 
         textRect.x = Screen.width - Screen.width * 0.85f;
         textRect.y = Screen.height * 0.35f;
+        style.normal.textColor = Color.white;
         GUI.Label(textRect, "Controls (Playstation Gamepad Format | Keyboard): \n Move - Left Joystick | 'WSAD' \n Run - R1 | 'SHIFT' \n Aim - L1 | 'J' \n Action/Fire - X | 'SPACE' \n Reload (while aiming) - Square | 'R' \n Save - R2 | 'U' \n Load - L2 | 'O' \n Confirm - X | 'SPACE', 'ENTER' \n Cancel - Circle | 'BCKSP', 'ESC' \n \n Menu - Triangle | 'TAB', 'M'", style);
     }
 }

@@ -391,7 +391,7 @@ public class InGameMenuManager : MonoBehaviour
         {
             // Left and right jump a page of 15, clamped to the ends. Right at the last entry wraps
             // to 0.
-            selection = selection == 0 ? current_page_length - 1 : Mathf.Clamp(selection - inventory_cap, 0, current_page_length);
+            selection = selection == 0 ? current_page_length : Mathf.Clamp(selection - inventory_cap, 0, current_page_length);
         }
         else if (input_direction == direction.right)
         {

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -184,6 +185,8 @@ public class InventoryRuleTests
         Play.Keys("tab");
         Play.Keys("w");
         Assert.Equal(21, Menu.selection);
+        // The second page draws its seven rows, then the controls in white.
+        Assert.Equal(Color.white, Host.labels.Find(label => label.text.StartsWith("Controls")).color);
         Play.Keys("s");
         Assert.Equal(0, Menu.selection);
         Play.Keys("d");
@@ -193,9 +196,9 @@ public class InventoryRuleTests
         Play.Keys("d");
         Assert.Equal(0, Menu.selection);
         Play.Keys("a");
-        Assert.Equal(20, Menu.selection);
+        Assert.Equal(21, Menu.selection);
         Play.Keys("a");
-        Assert.Equal(5, Menu.selection);
+        Assert.Equal(6, Menu.selection);
 
         Play.Keys("s 12");
         Assert.True(Menu.selection > 6);
