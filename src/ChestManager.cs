@@ -28,8 +28,8 @@ public class ChestManager : MonoBehaviour
             float player_angle = player.transform.eulerAngles.y;
             float door_angle = SharedObjectFunc.GetRotationToTarget(player.transform, this.transform).eulerAngles.y;
 
-            // Compares yaw values in degrees as read, against the player's interact_angle.
-            bool is_in_angle_range = Mathf.Abs(player_angle - door_angle) <= player.data.interact_angle;
+            // Compares the shortest angle between the yaws against the player's interact_angle.
+            bool is_in_angle_range = Mathf.Abs(Mathf.DeltaAngle(player_angle, door_angle)) <= player.data.interact_angle;
 
             // timeScale 1 means the menu is not already open.
             if (can_interact && is_in_angle_range && Time.timeScale == 1f)

@@ -29,7 +29,7 @@ public class DoorManager : MonoBehaviour
             float player_angle = player.transform.eulerAngles.y;
             float door_angle = SharedObjectFunc.GetRotationToTarget(player.transform, this.transform).eulerAngles.y;
 
-            bool is_in_angle_range = Mathf.Abs(player_angle - door_angle) <= player.data.interact_angle;
+            bool is_in_angle_range = Mathf.Abs(Mathf.DeltaAngle(player_angle, door_angle)) <= player.data.interact_angle;
 
             // The scene name "null" marks a door with no destination.
             if (can_interact && is_in_angle_range && Time.timeScale == 1f && SceneDataBase.scene_dictionary[room_scene] != "null")

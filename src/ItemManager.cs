@@ -46,7 +46,7 @@ public class ItemManager : MonoBehaviour
             float player_angle = player.transform.eulerAngles.y;
             float door_angle = SharedObjectFunc.GetRotationToTarget(player.transform, this.transform).eulerAngles.y;
 
-            bool is_in_angle_range = Mathf.Abs(player_angle - door_angle) <= player.data.interact_angle;
+            bool is_in_angle_range = Mathf.Abs(Mathf.DeltaAngle(player_angle, door_angle)) <= player.data.interact_angle;
 
             if (can_interact)
             {
@@ -100,7 +100,7 @@ public class ItemManager : MonoBehaviour
                 float player_angle = player.transform.eulerAngles.y;
                 float door_angle = SharedObjectFunc.GetRotationToTarget(player.transform, this.transform).eulerAngles.y;
 
-                bool is_in_angle_range = Mathf.Abs(player_angle - door_angle) <= player.data.interact_angle;
+                bool is_in_angle_range = Mathf.Abs(Mathf.DeltaAngle(player_angle, door_angle)) <= player.data.interact_angle;
 
                 // The prompt uses the same facing test as pickup, so it shows only when
                 // interacting would work.

@@ -44,9 +44,8 @@ public class POIManager : MonoBehaviour
             float player_angle = player.transform.eulerAngles.y;
             float target_angle = SharedObjectFunc.GetRotationToTarget(player.transform, this.transform).eulerAngles.y;
 
-            // Raw euler difference, not wrapped: facing 350 degrees toward a target at 10 gives
-            // 340, so wide angles near the 0/360 seam can fail the check.
-            bool is_in_range = Mathf.Abs(player_angle - target_angle) <= player.data.interact_angle;
+            // The shortest angle between the yaws: facing 350 degrees toward a target at 10 gives 20.
+            bool is_in_range = Mathf.Abs(Mathf.DeltaAngle(player_angle, target_angle)) <= player.data.interact_angle;
 
             if (can_interact && (is_in_range || directionless_pickup) && Time.timeScale == 1)
             {
@@ -91,7 +90,7 @@ public class POIManager : MonoBehaviour
             {
                 float player_angle = player.transform.eulerAngles.y;
                 float target_angle = SharedObjectFunc.GetRotationToTarget(player.transform, this.transform).eulerAngles.y;
-                if (!(Mathf.Abs(player_angle - target_angle) <= player.data.interact_angle))
+                if (!(Mathf.Abs(Mathf.DeltaAngle(player_angle, target_angle)) <= player.data.interact_angle))
                 {
                     return;
                 }

@@ -17,10 +17,9 @@ public class ZombieBumpTrigger : MonoBehaviour
 		if(other.CompareTag("Player") && zombie.state_machine.current_state != zombie.bump_state)
 		{
 			var player = other.GetComponent<PlayerManager>();
-			// Yaw difference; within 30 degrees means both face the same way, which makes the
-			// zombie bump back. A wrapped pair such as 350 and 5 gives 345 and is not treated as
-			// within 30.
-			float z_rot_compar = transform.rotation.eulerAngles.y - player.transform.rotation.eulerAngles.y;
+			// Shortest yaw difference; within 30 degrees means both face the same way, which makes
+			// the zombie bump back. A wrapped pair such as 350 and 5 is 15 apart.
+			float z_rot_compar = Mathf.DeltaAngle(player.transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.y);
 			bool player_iframe = player.i_frames && player.state_machine.current_player_state == player.bitten_state;
 
 			zombie.bump_state.bump_back = Mathf.Abs(z_rot_compar) < 30.0f || player_iframe ? true : false;

@@ -77,9 +77,8 @@ public class ZombieIdleState : ZombieState
         {
             Quaternion target_angle = SharedObjectFunc.GetRotationToTarget(zombie.transform, player.transform);
             
-            // Compares raw euler y values, so angles near the 0 and 360 wrap can fail the 70
-            // degree test even when the facings are close.
-            if (Mathf.Abs(zombie.transform.rotation.eulerAngles.y - target_angle.eulerAngles.y) < 70)
+            // Compares the shortest angle between the euler y values, across the 0 and 360 wrap.
+            if (Mathf.Abs(Mathf.DeltaAngle(zombie.transform.rotation.eulerAngles.y, target_angle.eulerAngles.y)) < 70)
             {
                 // Only an unblocked ray on the SolidGeometry mask lets the zombie spot the player.
                 RaycastHit raycast_hit = SharedObjectFunc.CheckRaycastObstaclesByMask(zombie.transform, player.transform, "SolidGeometry");

@@ -222,6 +222,15 @@ namespace UnityEngine
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+
+        /// <summary>
+        /// The shortest signed turn in degrees from current to target, from -180 to 180.
+        /// </summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = (target - current) % 360f;
+            return delta > 180f ? delta - 360f : delta < -180f ? delta + 360f : delta;
+        }
     }
 
     public static class Random

@@ -15,7 +15,7 @@ public class EnemyJobTests
         Play.Place(2, 13);
         Play.Keys("6");
         Assert.IsType<ZombieIdleState>(zombie_a.state_machine.current_state);
-        Play.Place(7, 13);
+        Play.Place(-4, 13);
         Play.Keys("2");
         Assert.IsType<ZombieSeekState>(zombie_a.state_machine.current_state);
 

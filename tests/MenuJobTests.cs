@@ -105,5 +105,11 @@ public class MenuJobTests
         Play.Keys("8");
         Assert.Equal("master key", Inventory.key_items[0].name);
         Assert.False(Play.Item("Master Key").is_active);
+
+        // Facing 358 toward the painkillers at 27 faces them across north.
+        Play.Place(-0.2f, 2, 358);
+        Play.Keys("space");
+        Play.Keys("8");
+        Assert.False(Play.Item("Painkillers").is_active);
     }
 }
