@@ -45,6 +45,7 @@ public class FileManager : MonoBehaviour
         player_save_data.player_hp = player.current_health; 
         player_save_data.shadow = player.infection;
         player_save_data.adrenaline = player.adrenaline;
+        player_save_data.crit_countdown = player.crit_countdown;
         player_save_data.can_random_crit = player.can_random_crit;
 
         // The save object holds references to the static inventories and dictionaries, not copies.

@@ -78,16 +78,20 @@ public class RoomJobTests
     {
         Play.Load();
         Play.Player.current_health = 123;
+        Play.Player.crit_countdown = 3;
         Play.Zombie("Zombie A").current_health = 0;
         Play.Keys("tab");
         Play.Keys("u");
         Play.Player.current_health = 10;
+        Play.Player.crit_countdown = 30;
         ObjectDictionaries.zombie_dictionary.Clear();
         Inventory.player[3] = new Item("empty");
         QuestManager.intro_quest.UpdateSubQuest("inspect fallen guard", true);
         Play.Keys("tab");
         Play.Keys("o");
         Assert.Equal(123, Play.Player.current_health);
+        Assert.Equal(3, Play.Player.crit_countdown);
+        Assert.Same(Inventory.player[0], Inventory.equipped);
         Assert.Null(Play.Tagged("Enemy", "Zombie A"));
         Assert.Equal("shotgun ammo", Inventory.player[3].name);
         Assert.False(QuestManager.quest_list[QuestManager.QuestName.intro_quest].SubquestComplete("inspect fallen guard"));
