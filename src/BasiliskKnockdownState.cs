@@ -41,7 +41,7 @@ public class BasiliskKnockdownState : BasiliskState
         nav_mesh_agent.speed = 0;
         jump_degree = 0f;
         knockback_speed = 6f;
-        target_direction = SharedObjectFunc.GetDirectionToTarget(player.transform, basilisk.transform);
+        target_direction = SharedObjectFunc.GetDirectionToTarget(player.transform, basilisk.transform).normalized;
     }
 
     public override void ExitState()

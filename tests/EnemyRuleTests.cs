@@ -121,6 +121,10 @@ public class EnemyRuleTests
         Assert.Equal(180, basilisk.current_health);
         Assert.IsType<BasiliskKnockdownState>(basilisk.state_machine.current_basilisk_state);
         Assert.Equal(0, basilisk.stun_counter);
+        // Shot from over 20 units away, it slides the same few units as from close by.
+        Vector3 knocked_at = basilisk.transform.position;
+        Play.Keys("48");
+        Assert.InRange(Vector3.Distance(knocked_at, basilisk.transform.position), 1, 3);
 
         basilisk.state_machine.ChangeState(basilisk.attack_state);
         basilisk.attack_state.jump_degree = 90;
