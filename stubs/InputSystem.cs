@@ -1,6 +1,7 @@
 // Stand-in for part of Unity's Input System package (actions, bindings, keyboard and gamepad),
 // written from this project's callers. The host sets the devices' state; once a frame the enabled
-// actions compare their value with the last frame's and call their callbacks.
+// actions compare their value with the last frame's and call their callbacks, in the order their
+// controls changed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,12 +16,13 @@ namespace UnityEngine.InputSystem
 
     /// <summary>
     /// A button (value in x) or a stick; presses counts its presses, so that a release and a new
-    /// press between two updates still count.
+    /// press between two updates still count, and changed is when it last changed.
     /// </summary>
     public class InputControl
     {
         internal Vector2 value;
         internal int presses;
+        internal int changed;
     }
 
     public class InputDevice
@@ -62,6 +64,8 @@ namespace UnityEngine.InputSystem
 
     public static class InputState
     {
+        private static int changes;
+
         /// <summary>
         /// Sets a control's state: 1 or 0 for a button, a 2D value for a stick.
         /// </summary>
@@ -69,6 +73,8 @@ namespace UnityEngine.InputSystem
         {
             if (control.value == Vector2.zero && value != Vector2.zero)
                 control.presses++;
+            if (control.value != value)
+                control.changed = ++changes;
             control.value = value;
         }
     }
@@ -126,6 +132,8 @@ namespace UnityEngine.InputSystem
         }
 
         public bool enabled { get; private set; }
+
+        internal int changed => controls.Max(c => c.changed);
 
         /// <summary>
         /// A path such as "&lt;Keyboard&gt;/space" or "&lt;Gamepad&gt;/leftStick".
@@ -233,11 +241,12 @@ namespace UnityEngine.InputSystem
     public static class InputSystem
     {
         /// <summary>
-        /// Runs once a frame before any Update; an exception in a callback is logged, as in Unity.
+        /// Runs once a frame before any Update, the action whose control changed first first; an
+        /// exception in a callback is logged, as in Unity.
         /// </summary>
         public static void Update()
         {
-            foreach (InputAction action in InputAction.enabled_actions.ToList())
+            foreach (InputAction action in InputAction.enabled_actions.OrderBy(a => a.changed).ToList())
             {
                 try
                 {

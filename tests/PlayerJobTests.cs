@@ -35,6 +35,10 @@ public class PlayerJobTests
         Assert.Equal("Zombie A", Play.Player.current_target.name);
         Assert.IsType<PlayerAimStartState>(Play.Player.state_machine.current_player_state);
 
+        // Aim, pressed again on the same line as k, locks the nearest first, then k moves on.
+        Play.Keys("j k 1");
+        Assert.Equal("Basilisk", Play.Player.current_target.name);
+
         Play.Keys("j s k 1");
         Assert.Equal("Zombie B", Play.Player.current_target.name);
         Assert.True(Play.Player.animator_object.GetFloat("aim_direction") > 0.5f);
