@@ -72,7 +72,7 @@ public static class Program
     /// <summary>
     /// The scene, the GUI labels of the last frame (the menu's selected row marked "&gt;", the
     /// item held for combining "+"), the player, the live virtual camera and its shake, each enemy
-    /// and each item.
+    /// (with its blood splatter while shown) and each item.
     /// </summary>
     public static string Status()
     {
@@ -93,7 +93,8 @@ public static class Program
             BasiliskManager basilisk = enemy.GetComponent<BasiliskManager>();
             object state = zombie != null ? zombie.state_machine.current_state : basilisk?.state_machine.current_basilisk_state;
             int health = zombie != null ? zombie.current_health : basilisk != null ? basilisk.current_health : 0;
-            text += "enemy " + enemy.name + " " + enemy.transform.position + " " + state?.GetType().Name + " health " + health + "\n";
+            string blood = enemy.GetComponentInChildren<SpriteRenderer>()?.enabled == true ? " blood shown" : "";
+            text += "enemy " + enemy.name + " " + enemy.transform.position + " " + state?.GetType().Name + " health " + health + blood + "\n";
         }
         foreach (GameObject item in GameObject.FindGameObjectsWithTag("Item"))
             text += "item " + item.name + (item.GetComponent<ItemManager>().is_active ? " active" : " taken") + "\n";

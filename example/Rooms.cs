@@ -214,7 +214,8 @@ public static class Rooms
         splatter.leg = mesh;
         splatter.head = head;
         Animate(blood, "BloodSplatter");
-        blood.AddComponent<SpriteRenderer>();
+        // Hidden until a hit shows it, as in the scene.
+        blood.AddComponent<SpriteRenderer>().enabled = false;
         Sphere<AlertAreaTrigger>(root, "AlertArea", Vector3.up, 3f);
         Sphere<ZombieARTrigger>(root, "Attack Range", Vector3.up, 1.2f);
         Sphere<ZombieAttackAOETrigger>(root, "Attack AOE", new Vector3(0, 1, 0.6f), 0.8f);

@@ -54,6 +54,7 @@ public class PlayerJobTests
         ZombieManager zombie = Play.Zombie("Zombie A");
         CinemachineBasicMultiChannelPerlin noise = Camera.main.GetComponent<CinemachineBrain>().ActiveVirtualCamera.GetComponent<CinemachineBasicMultiChannelPerlin>();
         Play.Keys("j 12");
+        Assert.False(zombie.GetComponentInChildren<SpriteRenderer>().enabled);
         Play.Keys("j space 2");
         Assert.Equal(8, Inventory.equipped.clip);
         Assert.Equal(420, zombie.current_health);

@@ -110,7 +110,7 @@ public class RoomJobTests
     }
 
     [Fact]
-    public void TheLadderTakesKeyItemsGivesOneAndMovesThePlayer()
+    public void TheLadderGivesAKeyItemForTheOnesHeldAndMovesThePlayer()
     {
         Play.Load();
         Inventory.key_items[0] = new Item("hook and floss");
