@@ -211,19 +211,17 @@ namespace UnityEngine
                 return p.a.x <= q.b.x && q.a.x <= p.b.x && p.a.y <= q.b.y && q.a.y <= p.b.y && p.a.z <= q.b.z && q.a.z <= p.b.z;
             if (p.box)
                 return Overlap(q, p);
-            float gap, dx, dz, reach;
+            float gap = Math.Max(Math.Max(q.a.y - p.b.y, p.a.y - q.b.y), 0), dx, dz, reach;
             if (q.box)
             {
                 dx = Math.Max(Math.Max(q.a.x - p.a.x, p.a.x - q.b.x), 0);
                 dz = Math.Max(Math.Max(q.a.z - p.a.z, p.a.z - q.b.z), 0);
-                gap = Math.Max(Math.Max(q.a.y - p.b.y, p.a.y - q.b.y), 0);
                 reach = p.radius;
             }
             else
             {
                 dx = p.a.x - q.a.x;
                 dz = p.a.z - q.a.z;
-                gap = Math.Max(Math.Max(q.a.y - p.b.y, p.a.y - q.b.y), 0);
                 reach = p.radius + q.radius;
             }
             return dx * dx + dz * dz + gap * gap <= reach * reach;
