@@ -21,8 +21,8 @@ public struct AlarmStruct
 
     public bool IsFinished()
     {
-		// Only an exact zero counts as finished, as set by Cancel or UpdateAndReset.
-		return time_remaining == 0;
+		// Run's last step can leave time_remaining below zero, and that counts as finished too.
+		return time_remaining <= 0;
     }
 
     public bool ContainsTime()

@@ -45,6 +45,7 @@ public class BasiliskPatrolState : BasiliskState
             return;
         }
 
+        patrol_point_index = 0;
         destination = patrol_point_manager.patrol_points[0].transform.position;
         nav_mesh_agent.speed = basilisk.patrol_speed;
     }

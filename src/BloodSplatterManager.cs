@@ -78,13 +78,13 @@ public class BloodSplatterManager : MonoBehaviour
             switch (body_part)
             {
                 case "legs":
-                    // Adds to the parent's y rather than replacing it, so the leg height offsets
-                    // the base position.
-                    current_position.y += leg.transform.position.y + Random.Range(-0.15f, 0.1f);
+                    // The body parts' world heights already include the parent's, so they replace
+                    // its y, as for the head.
+                    current_position.y = leg.transform.position.y + Random.Range(-0.15f, 0.1f);
                     current_position.x = leg.transform.position.x;
                     break;
                 case "torso":
-                    current_position.y += torso.transform.position.y - 0.15f + Random.Range(-0.25f, 0.25f);
+                    current_position.y = torso.transform.position.y - 0.15f + Random.Range(-0.25f, 0.25f);
 
                     var world_up = Vector3.up;
                     

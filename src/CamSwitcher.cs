@@ -74,8 +74,7 @@ public class CamSwitcher : MonoBehaviour
                     disable_cameras_on_leave[i].SetActive(false);
         }
 
-        // This runs for any collider leaving the trigger, not only the player.
-        if (enable_mesh_on_leave != null)
+        if (enable_mesh_on_leave != null && other.CompareTag("Player"))
             enable_mesh_on_leave.GetComponent<Renderer>().enabled = true;
     }
 }

@@ -334,9 +334,11 @@ public class InventoryManager : MonoBehaviour
     public void WithdrawFromStorage()
     {
         Item withdrawn_item = Inventory.chest[menu.selection];
-        // The chest slot is cleared only if placement succeeded.
-        if (PlaceItemInInventory(withdrawn_item))
-            Inventory.chest[menu.selection] = new Item("empty");
+        // The chest slot is emptied first, so a leftover from topping up always has a chest slot,
+        // and it is given back if nothing was placed.
+        Inventory.chest[menu.selection] = new Item("empty");
+        if (!PlaceItemInInventory(withdrawn_item))
+            Inventory.chest[menu.selection] = withdrawn_item;
 
         UpdateInventoryAmmo();
     }
@@ -351,14 +353,13 @@ public class InventoryManager : MonoBehaviour
         if (stored_item == Inventory.equipped)
             Inventory.equipped = new Item("empty");
 
-        // The player slot is cleared before the chest search.
-        Inventory.player[menu.selection] = new Item("empty");
-
         for (int i = 0; i < Inventory.chest.Length; i++)
         {
             if (Inventory.chest[i].name == "empty")
             {
                 Inventory.chest[i] = stored_item;
+                // The player slot is cleared only once a chest slot has taken the item.
+                Inventory.player[menu.selection] = new Item("empty");
                 break;
             }
         }

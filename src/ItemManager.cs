@@ -36,7 +36,8 @@ public class ItemManager : MonoBehaviour
 
         // Random.Range on ints excludes the upper bound. With min 1 and max 3, qty changes by -1,
         // 0, 1 or 2.
-        qty += Random.Range(-min_variance, max_variance);
+        if (has_variance)
+            qty += Random.Range(-min_variance, max_variance);
     }
 
     void Update()

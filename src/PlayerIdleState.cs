@@ -28,11 +28,11 @@ public class PlayerIdleState : PlayerState
 
     public override void FrameUpdate()
     {
-        // Aim reads zero while input is disabled, but the movement axes below are read regardless.
+        // Aim and the movement keys read zero while input is disabled.
         var aim_input = player.read_input ? player.input.CharacterControls.AimEnemy.ReadValue<float>() : 0;
-        var rawInputDir = new Vector2
+        var rawInputDir = player.read_input ? new Vector2
         (player.input.CharacterControls.Right.ReadValue<float>() - player.input.CharacterControls.Left.ReadValue<float>(),
-         player.input.CharacterControls.Up.ReadValue<float>() - player.input.CharacterControls.Down.ReadValue<float>());
+         player.input.CharacterControls.Up.ReadValue<float>() - player.input.CharacterControls.Down.ReadValue<float>()) : Vector2.zero;
 
         // check for left stick or key input to start moving
         if (player.js_left_input != Vector2.zero || rawInputDir != Vector2.zero)

@@ -106,9 +106,9 @@ public class PlayerMoveState : PlayerState
 
         Vector2 joystick_input = player.js_left_input;
         
-        var rawInputDir = new Vector2
+        var rawInputDir = player.read_input ? new Vector2
         (player.input.CharacterControls.Right.ReadValue<float>() - player.input.CharacterControls.Left.ReadValue<float>(),
-         player.input.CharacterControls.Up.ReadValue<float>() - player.input.CharacterControls.Down.ReadValue<float>());
+         player.input.CharacterControls.Up.ReadValue<float>() - player.input.CharacterControls.Down.ReadValue<float>()) : Vector2.zero;
 
         // The stronger of stick or keys wins, so both devices never add together.
         Vector2 player_control_input = joystick_input.magnitude > rawInputDir.magnitude ? joystick_input : rawInputDir;

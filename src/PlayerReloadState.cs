@@ -59,8 +59,8 @@ public class PlayerReloadState : PlayerState
     public override void ExitState()
     {
         can_action = false;
-        // No null check here, unlike EnterState.
-        player.animator_object.speed = 1;
+        if (player.animator_object != null)
+            player.animator_object.speed = 1;
     }
 
     public override void FrameUpdate()

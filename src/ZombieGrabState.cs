@@ -52,8 +52,9 @@ public class ZombieGrabState : ZombieState
 
         // find direction between zombie and player
         Vector3 lock_dir = player.transform.position - zombie.transform.position;
-        // Only x and z are normalised, so the direction stays flat; y is kept as it is. If both
+        // Only x and z are normalised and y is dropped, so the direction stays flat. If both
         // positions share x and z, mag is 0 and the division gives NaN.
+        lock_dir.y = 0;
         float x2 = lock_dir.x * lock_dir.x;
         float z2 = lock_dir.z * lock_dir.z;
         float mag = x2 + z2;

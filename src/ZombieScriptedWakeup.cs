@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Wakes the assigned zombie after a delay, the first time the trigger is entered.
+/// Wakes the assigned zombie after a delay, the first time the player enters the trigger.
 /// </summary>
 public class ZombieScriptedWakeup : MonoBehaviour
 {
@@ -31,10 +31,8 @@ public class ZombieScriptedWakeup : MonoBehaviour
         {
             // Start the WakeUp coroutine when the player enters the trigger
             StartCoroutine(WakeUp(wakeup_timer, zombie));
+            // Only the player spends the trigger, so it fires at most once.
+            is_active = false;
         }
-
-        // Any collider entering spends the trigger, not only the player, so it can fire at most
-        // once.
-        is_active = false;
     }
 }

@@ -19,6 +19,9 @@ public class EnemyJobTests
         Play.Keys("2");
         Assert.IsType<ZombieSeekState>(zombie_a.state_machine.current_state);
 
+        // Another zombie stepping in first leaves the scripted wake-up to the player.
+        zombie_a.transform.position = new Vector3(-6, 0, -2.5f);
+        Play.Keys("1");
         Play.Place(-6, -2.5f);
         Play.Keys("12");
         Assert.IsType<ZombieSleepState>(zombie_b.state_machine.current_state);

@@ -93,6 +93,25 @@ public class MenuJobTests
         Play.Keys("space");
         Assert.Equal("handgun", Inventory.chest[0].name);
         Assert.Equal("empty", Inventory.equipped.name);
+
+        // With every slot taken, a sent item stays with the player, and what a withdrawn stack
+        // leaves over stays in the chest.
+        for (int i = 0; i < Inventory.chest.Length; i++)
+        {
+            if (Inventory.player[i % Inventory.player.Length].name == "empty")
+                Inventory.player[i % Inventory.player.Length] = new Item("knife", 1);
+            if (Inventory.chest[i].name == "empty")
+                Inventory.chest[i] = new Item("knife", 1);
+        }
+        Play.Keys("space");
+        Assert.Equal("knife", Inventory.player[0].name);
+        Inventory.player[4].qty = 995;
+        Play.Keys("q");
+        Play.Keys("s");
+        Play.Keys("s");
+        Play.Keys("space");
+        Assert.Equal(999, Inventory.player[4].qty);
+        Assert.Equal(5, Inventory.chest[2].qty);
     }
 
     [Fact]

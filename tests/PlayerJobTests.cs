@@ -53,9 +53,12 @@ public class PlayerJobTests
         Play.Load();
         ZombieManager zombie = Play.Zombie("Zombie A");
         CinemachineBasicMultiChannelPerlin noise = Camera.main.GetComponent<CinemachineBrain>().ActiveVirtualCamera.GetComponent<CinemachineBasicMultiChannelPerlin>();
+        // Zombie A stands on a step, and the splatter shows on its body.
+        zombie.transform.position = new Vector3(0.5f, 2, 8);
         Play.Keys("j 12");
         Assert.False(zombie.GetComponentInChildren<SpriteRenderer>().enabled);
         Play.Keys("j space 2");
+        Assert.InRange(zombie.GetComponentInChildren<BloodSplatterManager>().transform.position.y, 2f, 4f);
         Assert.Equal(8, Inventory.equipped.clip);
         Assert.Equal(420, zombie.current_health);
         Assert.True(zombie.GetComponentInChildren<SpriteRenderer>().enabled);

@@ -105,7 +105,7 @@ public class PlayerRuleTests
     }
 
     [Fact]
-    public void AlarmRunsDownOnlyWhileSetAndFinishesOnlyAtExactZero()
+    public void AlarmRunsDownOnlyWhileSetAndFinishesWhenRunOutOrCancelled()
     {
         AlarmStruct alarm = new AlarmStruct(1f);
         Assert.True(alarm.InProcess());
@@ -118,6 +118,12 @@ public class PlayerRuleTests
         Assert.False(alarm.ContainsTime());
         alarm.Reset();
         Assert.Equal(2f, alarm.GetTimeInSeconds());
+        Time.timeScale = 1f;
+        alarm.SetInSeconds(0.01f);
+        alarm.Run();
+        Assert.True(alarm.GetTimeInSeconds() < 0);
+        Assert.True(alarm.IsFinished());
+        alarm.Reset();
         alarm.Cancel();
         Assert.True(alarm.IsFinished());
     }

@@ -16,6 +16,10 @@ public class ViewJobTests
         Play.Keys("w 96");
         Assert.Equal("Fixed Cam", brain.ActiveVirtualCamera.name);
         Assert.False(Play.Tagged("Untagged", "Pillar").GetComponent<Renderer>().enabled);
+        // Zombie A's alert area leaving the zone does not bring the pillar back.
+        Play.Zombie("Zombie A").transform.position = new Vector3(0.5f, 0, 14);
+        Play.Keys("1");
+        Assert.False(Play.Tagged("Untagged", "Pillar").GetComponent<Renderer>().enabled);
         Assert.InRange(brain.ActiveVirtualCamera.transform.eulerAngles.y, 180f, 240f);
 
         Vector3 camera = Camera.main.transform.position;
