@@ -72,9 +72,9 @@ public class CamSwitcher : MonoBehaviour
             for (int i = 0; i < disable_cameras_on_leave.Length; i++)
                 if (disable_cameras_on_leave[i] != null)
                     disable_cameras_on_leave[i].SetActive(false);
-        }
 
-        if (enable_mesh_on_leave != null && other.CompareTag("Player"))
-            enable_mesh_on_leave.GetComponent<Renderer>().enabled = true;
+            if (enable_mesh_on_leave != null)
+                enable_mesh_on_leave.GetComponent<Renderer>().enabled = true;
+        }
     }
 }
