@@ -79,7 +79,6 @@ public class ZombieDeathState : ZombieState
 
         if (Inventory.equipped.name == ItemDatabase.item_dictionary[ItemDatabase.item.shotgun])
         {
-            PlayerManager player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerManager>();
             // Shotgun deaths always face the player first so the knock-back clips fall away from
             // the shooter.
             zombie.transform.rotation = SharedObjectFunc.GetRotationToTarget(zombie.transform, player.transform);
@@ -103,8 +102,6 @@ public class ZombieDeathState : ZombieState
         }
         else if (Inventory.equipped.name == ItemDatabase.item_dictionary[ItemDatabase.item.magnum])
         {
-            PlayerManager player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerManager>();
-
             if (legshot)
             {
                 zombie.transform.rotation = SharedObjectFunc.GetRotationToTarget(zombie.transform, player.transform);

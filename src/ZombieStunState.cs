@@ -95,8 +95,7 @@ public class ZombieStunState : ZombieState
         // Only shoulder flinches turn the zombie to face the player.
         if (torso_animation_hash == Animator.StringToHash("left shoulder front stun") || torso_animation_hash == Animator.StringToHash("right shoulder front stun"))
         {
-            PlayerManager st = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerManager>();
-            zombie.transform.rotation = SharedObjectFunc.GetRotationToTarget(zombie.transform, st.transform);
+            zombie.transform.rotation = SharedObjectFunc.GetRotationToTarget(zombie.transform, player.transform);
         }
 
         GameObject audio_object = GameObject.FindGameObjectWithTag("AudioManager");
