@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the enemies' jobs rest on: the zombies' alerts, their damage thresholds, knockdowns
+/// The enemies' rules: the zombies' alerts, their damage thresholds, knockdowns
 /// and deaths, and the basilisk's damage.
 /// </summary>
 public class EnemyRuleTests

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the player's jobs rest on: damage, aim, shooting range and walls, the timers, the
+/// The player's rules: damage, aim, shooting range and walls, the timers, the
 /// shared movement functions, quests and the load error path.
 /// </summary>
 public class PlayerRuleTests

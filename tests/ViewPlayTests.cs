@@ -3,9 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 21 and 23: the cameras and the visual effects, in MainLab.
+/// The cameras and the visual effects, in MainLab.
 /// </summary>
-public class ViewJobTests
+public class ViewPlayTests
 {
     [Fact]
     public void TheZoneSwitchesToTheFixedCameraWhichTurnsWithinItsLimits()

@@ -2,9 +2,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 18 to 20: the zombies' behaviours and hit reactions and the basilisk, in MainLab.
+/// The zombies' behaviours and hit reactions and the basilisk, in MainLab.
 /// </summary>
-public class EnemyJobTests
+public class EnemyPlayTests
 {
     [Fact]
     public void AZombieInSightIsHeldByTheWallAndASleeperWakesOnCue()

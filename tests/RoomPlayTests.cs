@@ -4,10 +4,10 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs 12 to 17, 24 and 25: doors, rooms that remember, the save file, quests, the ladder, the
+/// Doors, rooms that remember, the save file, quests, the ladder, the
 /// frame rate and the phone hallway.
 /// </summary>
-public class RoomJobTests
+public class RoomPlayTests
 {
     private static string SavePath => Application.persistentDataPath + "/savegame.json";
 

@@ -4,10 +4,10 @@ using UnityEngine.Animations.Rigging;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 5 and 22: the player moving, aiming, shooting, reloading, getting hurt and looking
+/// The player moving, aiming, shooting, reloading, getting hurt and looking
 /// at zombies, played from the keyboard in MainLab.
 /// </summary>
-public class PlayerJobTests
+public class PlayerPlayTests
 {
     [Fact]
     public void WalksRunsAndTurnsWithTheCamera()

@@ -2,10 +2,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 to 11: the pause menu and HUD, using, combining and storing items, and picking them up,
+/// The pause menu and HUD, using, combining and storing items, and picking them up,
 /// played from the keyboard in MainLab.
 /// </summary>
-public class MenuJobTests
+public class MenuPlayTests
 {
     private static string Selected()
     {
